@@ -53,9 +53,10 @@ namespace Process_Viewer
             {
                 return;
             }
-            // KeyUp fires after Enter has added a newline, so the newline is trimmed. The whole
-            // box text is taken as the command.
+            // KeyUp fires after Enter has added a newline, so the newline is trimmed. Only the last
+            // line is the command: the lines above it are the output of the one before.
             string text = this.richTextBox1.Text.TrimEnd(new char[] { '\n', '\r' });
+            text = text.Substring(text.LastIndexOf('\n') + 1);
             this.richTextBox1.Clear();
             Process process = new Process();
             process.StartInfo.FileName = "cmd.exe";

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -25,6 +26,25 @@ namespace Process_Viewer.Tests
         }
 
         [Fact]
+        public void EnterRunsTheLastLineAndShowsItsOutputOrError()
+        {
+            using (Console console = new Console())
+            {
+                RichTextBox box = (RichTextBox)console.Controls[0];
+                box.Text = "echo привет\n";
+                PressKey(box, Keys.Return);
+                Assert.Equal("Команда: echo привет\nпривет\n", box.Text);
+                box.AppendText("ls /nope\n");
+                PressKey(box, Keys.Return);
+                Assert.StartsWith("Команда: ls /nope\nОшибка: ls: ", box.Text);
+                Assert.Contains("'/nope'", box.Text);
+                box.Text = "echo x";
+                PressKey(box, Keys.A);
+                Assert.Equal("echo x", box.Text);
+            }
+        }
+
+        [Fact]
         public void ResizingLaysOutTheTextBoxAgainstTheNewSize()
         {
             using (Console console = new Console())
@@ -33,6 +53,12 @@ namespace Process_Viewer.Tests
                 console.ClientSize = new System.Drawing.Size(1071, 597);
                 Assert.Equal(console.ClientSize, console.Controls[0].Size);
             }
+        }
+
+        private static void PressKey(Control control, Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { new KeyEventArgs(key) });
         }
     }
 }
