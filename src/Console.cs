@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace Process_Viewer
@@ -75,9 +76,13 @@ namespace Process_Viewer
             // Closing stdin gives cmd end of input, so it exits after the command. Without it,
             // ReadToEnd would never return.
             process.StandardInput.Close();
+            // The error stream is read while the output is: read after it, a command that fills the
+            // error pipe would wait for a reader, and the output would never end.
+            Task<string> errorRead = process.StandardError.ReadToEndAsync();
             string text2 = process.StandardOutput.ReadToEnd();
-            string text3 = process.StandardError.ReadToEnd();
+            string text3 = errorRead.Result;
             process.WaitForExit();
+            process.Dispose();
             string[] array = text2.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
             // Drops the first non-empty output line, which comes before the user's command. The
             // split has already removed blank lines and CR/LF pairs.

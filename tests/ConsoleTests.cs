@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -38,6 +39,9 @@ namespace Process_Viewer.Tests
                 PressKey(box, Keys.Return);
                 Assert.StartsWith("Команда: ls /nope\nОшибка: ls: ", box.Text);
                 Assert.Contains("'/nope'", box.Text);
+                box.Text = "seq 20000 >&2\n";
+                Assert.True(Task.Run(() => PressKey(box, Keys.Return)).Wait(TimeSpan.FromSeconds(60)));
+                Assert.EndsWith("\n19999\n20000\n\n", box.Text);
                 box.Text = "echo x";
                 PressKey(box, Keys.A);
                 Assert.Equal("echo x", box.Text);
