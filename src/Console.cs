@@ -18,9 +18,8 @@ namespace Process_Viewer
             // Only controls present here get an entry. A control added later would fail the lookup
             // on resize.
             this.initialSizesAndPositions = new Dictionary<Control, ValueTuple<Size, Point>>();
-            foreach (object obj in this.Controls)
+            foreach (Control control in this.Controls)
             {
-                Control control = (Control)obj;
                 this.initialSizesAndPositions[control] = new ValueTuple<Size, Point>(control.Size, control.Location);
             }
             this.initialFormSize = base.ClientSize;
@@ -37,14 +36,11 @@ namespace Process_Viewer
             // 1071 gives 1.5, so x 100 becomes 150.
             float num = (float)base.ClientSize.Width / (float)this.initialFormSize.Width;
             float num2 = (float)base.ClientSize.Height / (float)this.initialFormSize.Height;
-            foreach (object obj in this.Controls)
+            foreach (Control control in this.Controls)
             {
-                Control control = (Control)obj;
-                ValueTuple<Size, Point> valueTuple = this.initialSizesAndPositions[control];
-                Size item = valueTuple.Item1;
-                Point item2 = valueTuple.Item2;
-                control.Size = new Size((int)((float)item.Width * num), (int)((float)item.Height * num2));
-                control.Location = new Point((int)((float)item2.X * num), (int)((float)item2.Y * num2));
+                (Size item, Point item2) = this.initialSizesAndPositions[control];
+                control.Size = new Size((int)(item.Width * num), (int)(item.Height * num2));
+                control.Location = new Point((int)(item2.X * num), (int)(item2.Y * num2));
             }
         }
 
