@@ -34,13 +34,13 @@ namespace Process_Viewer
             }
             // Scale factors are taken against the size at construction. For example, width 714 to
             // 1071 gives 1.5, so x 100 becomes 150.
-            float num = (float)base.ClientSize.Width / (float)this.initialFormSize.Width;
-            float num2 = (float)base.ClientSize.Height / (float)this.initialFormSize.Height;
+            float scaleX = (float)base.ClientSize.Width / (float)this.initialFormSize.Width;
+            float scaleY = (float)base.ClientSize.Height / (float)this.initialFormSize.Height;
             foreach (Control control in this.Controls)
             {
-                (Size item, Point item2) = this.initialSizesAndPositions[control];
-                control.Size = new Size((int)(item.Width * num), (int)(item.Height * num2));
-                control.Location = new Point((int)(item2.X * num), (int)(item2.Y * num2));
+                (Size initialSize, Point initialLocation) = this.initialSizesAndPositions[control];
+                control.Size = new Size((int)(initialSize.Width * scaleX), (int)(initialSize.Height * scaleY));
+                control.Location = new Point((int)(initialLocation.X * scaleX), (int)(initialLocation.Y * scaleY));
             }
         }
 
@@ -52,8 +52,8 @@ namespace Process_Viewer
             }
             // KeyUp fires after Enter has added a newline, so the newline is trimmed. Only the last
             // line is the command: the lines above it are the output of the one before.
-            string text = this.richTextBox1.Text.TrimEnd(new char[] { '\n', '\r' });
-            text = text.Substring(text.LastIndexOf('\n') + 1);
+            string command = this.richTextBox1.Text.TrimEnd(new char[] { '\n', '\r' });
+            command = command.Substring(command.LastIndexOf('\n') + 1);
             this.richTextBox1.Clear();
             Process process = new Process();
             process.StartInfo.FileName = "cmd.exe";
@@ -68,32 +68,32 @@ namespace Process_Viewer
             // Switches cmd to the same code page that the output streams are decoded with above.
             process.StandardInput.WriteLine("chcp 866");
             process.StandardInput.Flush();
-            process.StandardInput.WriteLine(text);
+            process.StandardInput.WriteLine(command);
             // Closing stdin gives cmd end of input, so it exits after the command. Without it,
             // ReadToEnd would never return.
             process.StandardInput.Close();
             // The error stream is read while the output is: read after it, a command that fills the
             // error pipe would wait for a reader, and the output would never end.
             Task<string> errorRead = process.StandardError.ReadToEndAsync();
-            string text2 = process.StandardOutput.ReadToEnd();
-            string text3 = errorRead.Result;
+            string output = process.StandardOutput.ReadToEnd();
+            string error = errorRead.Result;
             process.WaitForExit();
             process.Dispose();
-            string[] array = text2.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = output.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
             // Drops the first non-empty output line, which comes before the user's command. The
             // split has already removed blank lines and CR/LF pairs.
-            text2 = string.Join(Environment.NewLine, array, 1, array.Length - 1);
+            output = string.Join(Environment.NewLine, lines, 1, lines.Length - 1);
             this.richTextBox1.SelectionFont = new Font("Consolas", 10f, FontStyle.Bold);
             this.richTextBox1.SelectionColor = Color.Green;
-            this.richTextBox1.AppendText("Команда: " + text + "\n");
+            this.richTextBox1.AppendText("Команда: " + command + "\n");
             this.richTextBox1.SelectionFont = new Font("Consolas", 10f, FontStyle.Regular);
             this.richTextBox1.SelectionColor = Color.White;
-            this.richTextBox1.AppendText(text2);
-            if (!string.IsNullOrEmpty(text3))
+            this.richTextBox1.AppendText(output);
+            if (!string.IsNullOrEmpty(error))
             {
                 this.richTextBox1.SelectionFont = new Font("Consolas", 10f, FontStyle.Regular);
                 this.richTextBox1.SelectionColor = Color.Red;
-                this.richTextBox1.AppendText("Ошибка: " + text3);
+                this.richTextBox1.AppendText("Ошибка: " + error);
             }
             this.richTextBox1.AppendText("\n");
         }
